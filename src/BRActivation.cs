@@ -76,7 +76,7 @@ namespace MyBackupRobo
                 }
 
                 using (var content = new FormUrlEncodedContent(form))
-                using (var res = await client.PostAsync(ActivateUrl, content))
+                using (var res = await client.PostAsync(System.Configuration.ConfigurationManager.AppSettings["ActivateUrl"] ?? ActivateUrl, content))
                 {
                     var jsonText = await res.Content.ReadAsStringAsync();
 

@@ -2197,13 +2197,27 @@ namespace MyBackupRobo
         private void サポートページToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            Process.Start(new ProcessStartInfo("https://www.vendor.example/support.html") { UseShellExecute = true });
+            Process.Start(BrowserStartInfo("https://www.vendor.example/support.html"));
+        }
+
+        /// <summary>
+        /// Mono on Linux cannot shell-execute an address, so there the desktop's opener (xdg-open)
+        /// is started with it.
+        /// </summary>
+        private static ProcessStartInfo BrowserStartInfo(string url)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                return new ProcessStartInfo("xdg-open", "\"" + url + "\"") { UseShellExecute = false };
+            }
+
+            return new ProcessStartInfo(url) { UseShellExecute = true };
         }
 
         private void BackupRoboホームページToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            Process.Start(new ProcessStartInfo("https://www.vendor.example/") { UseShellExecute = true });
+            Process.Start(BrowserStartInfo("https://www.vendor.example/"));
         }
 
         private void 設定ToolStripMenuItem_Click(object sender, EventArgs e)

@@ -528,9 +528,8 @@ namespace MyBackupRobo
                 pbauto = MyProject.Forms.Form1.rdoStartupShutdown.Checked;
             }
 
-            // The flag uses -1 for true and 0 for false.
-            Module1.pbauto_bu = (int)(pbauto ? -1 : 0);
-            stAuto.auto_bu = (int)(pbauto ? -1 : 0);
+            Module1.pbauto_bu = (int)(pbauto ? 1 : 0);
+            stAuto.auto_bu = (int)(pbauto ? 1 : 0);
             stAuto.daily_hour = Convert.ToInt32(MyProject.Forms.Form1.cmbHour.SelectedItem);
             stAuto.daily_minute = Convert.ToInt32(MyProject.Forms.Form1.cmbMinute.SelectedItem);
             serAuto = new XmlSerializer(typeof(Class1.clsSettingSave2));

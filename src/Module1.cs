@@ -588,7 +588,7 @@ public static void DisableDailyTask()
 		{
 			ProcessStartInfo psi = new ProcessStartInfo();
 			psi.FileName = "schtasks.exe";
-			psi.Arguments = "/Change /TN \"BackupRobo_Daily\" /DISABLE";
+			psi.Arguments = "/Change /TN \"" + ModuleTaskScheduler.GetDailyTaskName() + "\" /DISABLE";
 			psi.UseShellExecute = false;
 			psi.CreateNoWindow = true;
 			
@@ -609,7 +609,7 @@ public static void EnableDailyTask()
 		{
 			ProcessStartInfo psi = new ProcessStartInfo();
 			psi.FileName = "schtasks.exe";
-			psi.Arguments = "/Change /TN \"BackupRobo_Daily\" /ENABLE";
+			psi.Arguments = "/Change /TN \"" + ModuleTaskScheduler.GetDailyTaskName() + "\" /ENABLE";
 			psi.UseShellExecute = false;
 			psi.CreateNoWindow = true;
 			

@@ -35,7 +35,7 @@ namespace MyBackupRobo
 
         /// <summary><para>ユーザー名衝突回避用タスク名（毎日バックアップ）を生成</para></summary>
         /// <returns><para>ユーザー名付きのタスク名</para></returns>
-        private static string GetDailyTaskName()
+        internal static string GetDailyTaskName()
         {
             // The user name suffix gives each Windows account its own task in the shared root
             // folder, e.g. BackupRobo_Daily_alice.

@@ -51,11 +51,11 @@ namespace MyBackupRobo
                 return;
             }
 
-            // robocopy は失敗したファイルを「ERROR」で始まる行で報告する
+            // robocopy はコピーに失敗したファイルを「ERROR」の行で、種類の食い違いを「*MISMATCH」の行で報告する
             string[] lines = File.ReadAllLines(Path.Combine(Module1.pbBuLog, ListBox1.SelectedItem.ToString()), Encoding.Default);
             if (RadioButton2.Checked)
             {
-                lines = lines.Where(line => line.Contains("ERROR")).ToArray();
+                lines = lines.Where(line => line.Contains("ERROR") || line.IndexOf("*MISMATCH", StringComparison.OrdinalIgnoreCase) >= 0).ToArray();
             }
 
             TextBox1.Text = string.Join("\r\n", lines);

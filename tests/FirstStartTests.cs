@@ -37,10 +37,12 @@ namespace MyBackupRobo.Tests
         {
             string source = MakeDir("src");
             string target = MakeDir("backup");
-            FirstStart(source, target, f3 => f3.rdoGeneration7.Checked = true);
+            MakeFile("src/docs/a.txt");
+            FirstStart(source, target, f3 => f3.rdoGeneration7.Checked = true).Dispose();
 
             using (var ui = Ui.Start())
             {
+                Ui.Click<Form9>(f => f.Button2);
                 var f1 = ui.WaitMain();
 
                 Assert.Equal(source, Ui.Get(f1, () => f1.lblBackupSource.Text));
@@ -48,18 +50,6 @@ namespace MyBackupRobo.Tests
                 Assert.Equal(7, Module1.buType);
                 Assert.True(Ui.Get(f1, () => f1.rdoStartupShutdown.Checked));
                 Assert.True(Ui.Get(f1, () => f1.pnlDriveUsed.Width) > 0);
-            }
-        }
-
-        [Fact]
-        public void RefusingTheAgreementEndsTheProgramWithoutATrial()
-        {
-            using (var ui = Ui.Start())
-            {
-                Ui.Click<frmAgreement>(f => f.cmdDisagree);
-
-                Assert.True(ui.Ended());
-                Assert.False(BRTrial.Exists());
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -20,27 +21,36 @@ namespace MyBackupRobo.Tests
     {
         protected static readonly string Root = Path.Combine(Path.GetTempPath(), "brtests-" + Guid.NewGuid().ToString("N"));
 
-        private static readonly Dictionary<FieldInfo, object> Start;
+        protected static readonly string Home = Path.Combine(Root, "home");
+
 
         protected readonly string Dir;
 
+        /// <summary>The update server stand-in of these tests (App.config), with no newer version.</summary>
+        protected static readonly string Www = Path.Combine(Root, "www");
+
         static ProgramTest()
         {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Root, "home"));
-            Start = typeof(Module1).GetFields(BindingFlags.Static | BindingFlags.Public)
-                .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Home);
+            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
+            Directory.CreateDirectory(Www);
+            foreach (string file in Directory.GetFiles(Path.Combine(stubs, "bin/www"), "*.exe"))
+            {
+                File.Copy(file, Path.Combine(Www, Path.GetFileName(file)));
+            }
+            File.WriteAllText(Path.Combine(Www, "version.txt"), Module_Version.APP_VERSION);
+            var server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(stubs, "servers/standin_server.py") + "\" --port 18481 --root \"" + Www + "\"") { UseShellExecute = false });
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Kill();
+            Thread.Sleep(1000);
         }
 
         protected ProgramTest()
         {
-            foreach (var field in Start)
+            if (Directory.Exists(Home))
             {
-                field.Key.SetValue(null, field.Value);
+                Directory.Delete(Home, true);
             }
-            if (Directory.Exists(Module1.dirPath))
-            {
-                Directory.Delete(Module1.dirPath, true);
-            }
+            Environment.SetEnvironmentVariable("ROBOCOPY_STANDIN_WAIT_SECONDS", "0");
             File.Delete(BRTrial.GetFilePath());
             File.Delete(Path.Combine(Path.GetDirectoryName(BRTrial.GetFilePath()), "license.dat"));
             Dir = Path.Combine(Root, Guid.NewGuid().ToString("N"));
@@ -60,23 +70,25 @@ namespace MyBackupRobo.Tests
             return path;
         }
 
-        /// <summary>First start as a new user: agreement, trial, settings saved with source and target.</summary>
-        protected void FirstStart(string source, string target, Action<Form3> more = null)
+        /// <summary>
+        /// First start as a new user: agreement, trial, settings saved with source and target
+        /// (start-up mode, as the first setup sets it); returns with the main window ready.
+        /// </summary>
+        protected Ui FirstStart(string source, string target, Action<Form3> more = null)
         {
-            using (var ui = Ui.Start())
+            var ui = Ui.Start();
+            Ui.Click<frmAgreement>(f => f.cmdAgree);
+            Ui.Click<frmTrialStart>(f => f.cmdTrial);
+            var f3 = Ui.Wait<Form3>();
+            Ui.Do(f3, () =>
             {
-                Ui.Click<frmAgreement>(f => f.cmdAgree);
-                Ui.Click<frmTrialStart>(f => f.cmdTrial);
-                var f3 = Ui.Wait<Form3>();
-                Ui.Do(f3, () =>
-                {
-                    f3.TextBox1.Text = source;
-                    f3.TextBox2.Text = target;
-                    more?.Invoke(f3);
-                    f3.Button4.PerformClick();
-                });
-                ui.WaitMain();
-            }
+                f3.TextBox1.Text = source;
+                f3.TextBox2.Text = target;
+                more?.Invoke(f3);
+                f3.Button4.PerformClick();
+            });
+            ui.WaitMain();
+            return ui;
         }
 
         public virtual void Dispose()
@@ -92,22 +104,35 @@ namespace MyBackupRobo.Tests
     {
         private Thread thread;
 
-        public Form1 Main;
+        private Control posts;
 
+        /// <summary>Module1's globals as a new process has them.</summary>
+        private static readonly Dictionary<FieldInfo, object> Fresh = typeof(Module1).GetFields(BindingFlags.Static | BindingFlags.Public)
+            .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+
+        /// <summary>Starts the program as a new process would.</summary>
         public static Ui Start()
         {
+            // A start that ended inside Form1_Load never released its instance mutex; a new
+            // process would not see it.
+            Module1.appMutex?.Dispose();
+            foreach (var field in Fresh)
+            {
+                field.Key.SetValue(null, field.Value);
+            }
             var ui = new Ui();
-            var ready = new ManualResetEvent(false);
             ui.thread = new Thread(() =>
             {
-                ui.Main = MyProject.Forms.Form1;
-                ready.Set();
-                Application.Run(ui.Main);
+                // Mono posts every await continuation to one control, made on the first UI thread
+                // of the process; each start here has its own UI thread, so it gets its own.
+                ui.posts = new Control();
+                ui.posts.CreateControl();
+                typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, ui.posts);
+                MyApplication.Main(new string[0]);
             });
             ui.thread.SetApartmentState(ApartmentState.STA);
             ui.thread.IsBackground = true;
             ui.thread.Start();
-            ready.WaitOne();
             return ui;
         }
 
@@ -124,11 +149,25 @@ namespace MyBackupRobo.Tests
             return thread.Join(TimeSpan.FromSeconds(seconds));
         }
 
+        /// <summary>Closes what is still open, dialogs first, then the main window, as a duplicate start closes it (nothing saved).</summary>
         public void Dispose()
         {
-            if (thread.IsAlive && !Main.IsDisposed)
+            Module1.IsDuplicate = true;
+            Thread.Sleep(500);
+            foreach (Form form in Enumerable.Reverse(OpenForms()))
             {
-                Get(Main, () => { Main.Close(); return 0; });
+                try
+                {
+                    Get(form, () => { form.Close(); return 0; });
+                }
+                catch (Exception e) when (e is ObjectDisposedException || e is InvalidOperationException)
+                {
+                }
+            }
+            // Mono's message loop can outlive a main window that closed during its Load.
+            if (!thread.Join(TimeSpan.FromSeconds(5)))
+            {
+                Do(posts, Application.ExitThread);
             }
             if (!thread.Join(TimeSpan.FromSeconds(20)))
             {
@@ -145,6 +184,33 @@ namespace MyBackupRobo.Tests
             catch (InvalidOperationException)
             {
                 return new Form[0];
+            }
+        }
+
+        public static void Until(Control control, Func<bool> done, int seconds = 60)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!Get(control, done))
+            {
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException("the program did not reach the expected state");
+                }
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>Waits until no form of that type is open.</summary>
+        public static void Gone<T>(int seconds = 30) where T : Form
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (OpenForms().OfType<T>().Any(f => !f.IsDisposed && f.Visible))
+            {
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException(typeof(T).Name + " did not close");
+                }
+                Thread.Sleep(100);
             }
         }
 
@@ -168,7 +234,7 @@ namespace MyBackupRobo.Tests
                 }
                 Thread.Sleep(100);
             }
-            throw new TimeoutException(typeof(T).Name + " did not appear");
+            throw new TimeoutException(typeof(T).Name + " did not appear; open: " + string.Join(", ", OpenForms().Select(f => f.GetType().Name + " '" + f.Text + "' " + f.IsDisposed + f.IsHandleCreated)));
         }
 
         /// <summary>Queues the action on the form's UI thread, so a modal dialog it opens does not block the test.</summary>

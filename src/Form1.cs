@@ -1312,6 +1312,13 @@ namespace MyBackupRobo
 
             bool createdNew = false;
 
+            // Mono raises Load again when it re-creates the window handle (Opacity and
+            // ShowInTaskbar below); the instance that already holds the mutex is this one.
+            if (Module1.appMutex != null)
+            {
+                return;
+            }
+
             try
             {
                 // The Global\ prefix makes the mutex one instance across all sessions, not just

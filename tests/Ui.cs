@@ -179,7 +179,7 @@ namespace MyBackupRobo.Tests
         {
             try
             {
-                return Application.OpenForms.Cast<Form>().ToArray();
+                return Application.OpenForms.Cast<Form>().Where(f => !f.IsDisposed).ToArray();
             }
             catch (InvalidOperationException)
             {

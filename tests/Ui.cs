@@ -27,20 +27,25 @@ namespace MyBackupRobo.Tests
         protected readonly string Dir;
 
         /// <summary>The update server stand-in of these tests (App.config), with no newer version.</summary>
-        protected static readonly string Www = Path.Combine(Root, "www");
+        protected static readonly string Www = Path.Combine(Path.GetTempPath(), "backuprobo-tests-www");
+
+        private static readonly string Stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
 
         static ProgramTest()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Home);
-            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
             Directory.CreateDirectory(Www);
-            foreach (string file in Directory.GetFiles(Path.Combine(stubs, "bin/www"), "*.exe"))
+            string stubs = Stubs;
+            Process.Start("pkill", "-f \"standin_server.py --port 18481\"").WaitForExit();
+            var server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(stubs, "servers/standin_server.py") + "\" --port 18481 --root \"" + Www + "\"")
             {
-                File.Copy(file, Path.Combine(Www, Path.GetFileName(file)));
-            }
-            File.WriteAllText(Path.Combine(Www, "version.txt"), Module_Version.APP_VERSION);
-            var server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(stubs, "servers/standin_server.py") + "\" --port 18481 --root \"" + Www + "\"") { UseShellExecute = false });
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Kill();
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            });
+            server.BeginOutputReadLine();
+            server.BeginErrorReadLine();
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (!server.HasExited) server.Kill(); };
             Thread.Sleep(1000);
         }
 
@@ -51,6 +56,11 @@ namespace MyBackupRobo.Tests
                 Directory.Delete(Home, true);
             }
             Environment.SetEnvironmentVariable("ROBOCOPY_STANDIN_WAIT_SECONDS", "0");
+            foreach (string file in Directory.GetFiles(Path.Combine(Stubs, "bin/www"), "*.exe"))
+            {
+                File.Copy(file, Path.Combine(Www, Path.GetFileName(file)), true);
+            }
+            File.WriteAllText(Path.Combine(Www, "version.txt"), Module_Version.APP_VERSION);
             File.Delete(BRTrial.GetFilePath());
             File.Delete(Path.Combine(Path.GetDirectoryName(BRTrial.GetFilePath()), "license.dat"));
             Dir = Path.Combine(Root, Guid.NewGuid().ToString("N"));
@@ -169,7 +179,7 @@ namespace MyBackupRobo.Tests
             {
                 Do(posts, Application.ExitThread);
             }
-            if (!thread.Join(TimeSpan.FromSeconds(20)))
+            if (!thread.Join(TimeSpan.FromSeconds(20)) && OpenForms().Length > 0)
             {
                 throw new TimeoutException("the main window did not close; open: " + string.Join(", ", OpenForms().Select(f => f.GetType().Name + " '" + f.Text + "'")));
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using Xunit;
 
 namespace MyBackupRobo.Tests
@@ -133,10 +132,7 @@ namespace MyBackupRobo.Tests
             FirstStart(source, target).Dispose();
             Directory.CreateDirectory(Path.GetDirectoryName(Task("BackupRobo_Daily")));
             File.WriteAllText(Task("BackupRobo_Daily"), "Enabled=true\nAction1.Arguments=/daily\n");
-            typeof(BRTrial).GetMethod("Save", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[]
-            {
-                new BRTrialData { StartedAt = DateTime.UtcNow.AddDays(-15), LastRunAt = DateTime.UtcNow, PcId = BRMachine.GetPcId() }
-            });
+            TrialStartedDaysAgo(15);
 
             using (var daily = Run("/daily"))
             {

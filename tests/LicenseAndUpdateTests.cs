@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using Xunit;
 
 namespace MyBackupRobo.Tests
@@ -109,10 +108,7 @@ namespace MyBackupRobo.Tests
         {
             MakeFile("src/docs/a.txt");
             FirstStart(source, target).Dispose();
-            typeof(BRTrial).GetMethod("Save", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[]
-            {
-                new BRTrialData { StartedAt = DateTime.UtcNow.AddDays(-12), LastRunAt = DateTime.UtcNow, PcId = BRMachine.GetPcId() }
-            });
+            TrialStartedDaysAgo(12);
             string notice = "無料試用期間は" + DateTime.UtcNow.Date.AddDays(2).ToString("M月d日") + "までです。";
 
             using (var ui = Ui.Start())

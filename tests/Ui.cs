@@ -35,9 +35,8 @@ namespace MyBackupRobo.Tests
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Home);
             Directory.CreateDirectory(Www);
-            string stubs = Stubs;
             Process.Start("pkill", "-f \"standin_server.py --port 18481\"").WaitForExit();
-            var server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(stubs, "servers/standin_server.py") + "\" --port 18481 --root \"" + Www + "\"")
+            var server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Stubs, "servers/standin_server.py") + "\" --port 18481 --root \"" + Www + "\"")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -65,6 +64,15 @@ namespace MyBackupRobo.Tests
             File.Delete(Path.Combine(Path.GetDirectoryName(BRTrial.GetFilePath()), "license.dat"));
             Dir = Path.Combine(Root, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Dir);
+        }
+
+        /// <summary>Rewrites the trial file through BRTrial's own format, started that many days ago.</summary>
+        protected static void TrialStartedDaysAgo(int days)
+        {
+            typeof(BRTrial).GetMethod("Save", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[]
+            {
+                new BRTrialData { StartedAt = DateTime.UtcNow.AddDays(-days), LastRunAt = DateTime.UtcNow, PcId = BRMachine.GetPcId() }
+            });
         }
 
         protected string MakeDir(string relative)

@@ -951,10 +951,7 @@ namespace MyBackupRobo
                         return;
                     }
 
-                    if (!string.IsNullOrEmpty(process.StandardOutput.ReadLine()))
-                    {
-                        process.StandardOutput.ReadLine();
-                    }
+                    process.StandardOutput.ReadLine();
 
                     // Progress 描画
                     bw.ReportProgress(
@@ -963,6 +960,9 @@ namespace MyBackupRobo
 
                 }
 
+                // Lines beyond the counted total, such as retry messages, are read here so that a
+                // full pipe cannot stall robocopy before it exits.
+                process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
 
                 Module1.BackupEndTime = DateTime.Now;
@@ -1643,7 +1643,7 @@ namespace MyBackupRobo
                         pnlDriveUsed.Width = 0;
                         pnlDriveUsed.BackColor = Color.Red;
 
-                        MessageBox.Show("Timer開始します");
+                        tmr_drv.Start();
                     }
                 }
 

@@ -86,9 +86,8 @@ public static clsSettingSave[] SetLoadAry(string ary)
 			sw.Start();
 			
 			XmlSerializer s = new XmlSerializer(typeof(clsSettingSave[]));
-			// Reads the file as UTF-8 without a BOM and does not close the reader if Deserialize
-			// throws.
-			StreamReader sr = new StreamReader(ary, new UTF8Encoding(false));
+			// Reads the file as UTF-8 without a BOM.
+			using StreamReader sr = new StreamReader(ary, new UTF8Encoding(false));
 			clsSettingSave[] temp = (clsSettingSave[])s.Deserialize(sr);
 			sr.Close();
 			return temp;
@@ -100,7 +99,7 @@ public static clsSettingSave SetObj(string ary2)
 			sw2.Start();
 			
 			XmlSerializer s = new XmlSerializer(typeof(clsSettingSave));
-			StreamReader sr = new StreamReader(ary2, new UTF8Encoding(false));
+			using StreamReader sr = new StreamReader(ary2, new UTF8Encoding(false));
 			clsSettingSave temp = (clsSettingSave)s.Deserialize(sr);
 			sr.Close();
 			return temp;
@@ -112,7 +111,7 @@ public static clsSettingSave2 SetObj2(string ary2)
 			sw2.Start();
 			
 			XmlSerializer s = new XmlSerializer(typeof(clsSettingSave2));
-			StreamReader sr = new StreamReader(ary2, new UTF8Encoding(false));
+			using StreamReader sr = new StreamReader(ary2, new UTF8Encoding(false));
 			clsSettingSave2 temp = (clsSettingSave2)s.Deserialize(sr);
 			sr.Close();
 			return temp;

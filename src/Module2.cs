@@ -56,6 +56,7 @@ public static void buStart()
 
                 f3.ShowDialog(MyBackupRobo.My.MyProject.Forms.Form1);
 
+                noClose = 0;
                 return;
 			}
 			else if (pbBuption.Substring(0, 1) == @"\" && !Directory.Exists(pbBuption))
@@ -68,6 +69,7 @@ public static void buStart()
 
                 f3.ShowDialog(MyBackupRobo.My.MyProject.Forms.Form1);
 
+                noClose = 0;
                 return;
 			}
 			

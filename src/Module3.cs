@@ -97,10 +97,10 @@ public static void EncryptFile(string sourceFile, string destFile, string passwo
 			GenerateKeyFromPassword(password, rijndael.KeySize, ref key, rijndael.BlockSize, ref iv);
 			rijndael.Key = key;
 			rijndael.IV = iv;
-			FileStream destStream = new FileStream(destFile, FileMode.Create, FileAccess.Write);
+			using FileStream destStream = new FileStream(destFile, FileMode.Create, FileAccess.Write);
 			ICryptoTransform encryptor = rijndael.CreateEncryptor();
-			CryptoStream encStream = new CryptoStream(destStream, encryptor, CryptoStreamMode.Write);
-			FileStream sourceStream = new FileStream(sourceFile, FileMode.Open, FileAccess.Read);
+			using CryptoStream encStream = new CryptoStream(destStream, encryptor, CryptoStreamMode.Write);
+			using FileStream sourceStream = new FileStream(sourceFile, FileMode.Open, FileAccess.Read);
 			byte[] buffer = new byte[1024];
 			while (true)
 			{
@@ -131,12 +131,12 @@ public static void DecryptFile(string sourceFile, string destFile, string passwo
 			GenerateKeyFromPassword(password, rijndael.KeySize, ref key, rijndael.BlockSize, ref iv);
 			rijndael.Key = key;
 			rijndael.IV = iv;
-			FileStream sourceStream = new FileStream(sourceFile, FileMode.Open, FileAccess.Read);
+			using FileStream sourceStream = new FileStream(sourceFile, FileMode.Open, FileAccess.Read);
 			ICryptoTransform decryptor = rijndael.CreateDecryptor();
 			// Decrypted bytes are pulled through the CryptoStream; a wrong password fails at the
 			// last block.
-			CryptoStream decStream = new CryptoStream(sourceStream, decryptor, CryptoStreamMode.Read);
-			FileStream destStream = new FileStream(destFile, FileMode.Create, FileAccess.Write);
+			using CryptoStream decStream = new CryptoStream(sourceStream, decryptor, CryptoStreamMode.Read);
+			using FileStream destStream = new FileStream(destFile, FileMode.Create, FileAccess.Write);
 			byte[] buffer = new byte[1024];
 			while (true)
 			{

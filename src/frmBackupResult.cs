@@ -266,8 +266,8 @@ public partial class frmBackupResult : Form
 		lblEndTime.Text = Module1.BackupEndTime.ToString("yyyy/MM/dd HH:mm:ss");
 		TimeSpan backupElapsedTime = Module1.BackupElapsedTime;
 		// Only the largest nonzero unit and those below it are shown; e.g. 8 min 12 s gives "8分
-		// 12秒". Hours uses the Hours component, so a run of 25 hours shows as 1 hour.
-		lblElapsedTime.Text = ((!(backupElapsedTime.TotalHours >= 1.0)) ? ((!(backupElapsedTime.TotalMinutes >= 1.0)) ? $"{backupElapsedTime.Seconds}秒" : $"{backupElapsedTime.Minutes}分 {backupElapsedTime.Seconds}秒") : $"{backupElapsedTime.Hours}時間 {backupElapsedTime.Minutes}分 {backupElapsedTime.Seconds}秒");
+		// 12秒". Hours counts whole hours, so a run of 25 hours shows as 25 hours.
+		lblElapsedTime.Text = ((!(backupElapsedTime.TotalHours >= 1.0)) ? ((!(backupElapsedTime.TotalMinutes >= 1.0)) ? $"{backupElapsedTime.Seconds}秒" : $"{backupElapsedTime.Minutes}分 {backupElapsedTime.Seconds}秒") : $"{(int)backupElapsedTime.TotalHours}時間 {backupElapsedTime.Minutes}分 {backupElapsedTime.Seconds}秒");
 		// Activated licences never see the trial notice.
 		if (BRLicense.IsActivated())
 		{

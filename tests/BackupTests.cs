@@ -118,6 +118,25 @@ namespace MyBackupRobo.Tests
         }
 
         [Fact]
+        public void ManyUnreadableFilesStillEndInTheFailedResult()
+        {
+            // Their retry messages outgrow the counted lines by more than a pipe holds.
+            string[] locked = Enumerable.Range(1, 12).Select(i => MakeFile("src/locked" + i + ".txt")).ToArray();
+            using (var ui = FirstStart(source, target))
+            {
+                Process.Start("chmod", "000 \"" + string.Join("\" \"", locked) + "\"").WaitForExit();
+                var f1 = ui.WaitMain();
+                Ui.Do(f1, () => f1.Button2.PerformClick());
+                Ui.Click<Form9>(f => f.Button1);
+                var result = Ui.Wait<frmBackupResult>();
+
+                Assert.Equal("バックアップに失敗しました。", Ui.Get(result, () => result.lblResultTitle.Text));
+                Ui.Do(result, () => result.btnOK.PerformClick());
+                Ui.Gone<frmBackupResult>();
+            }
+        }
+
+        [Fact]
         public void AFileWhereTheBackupHasAFolderGivesThePartialResult()
         {
             MakeFile("src/report");

@@ -1665,13 +1665,13 @@ namespace MyBackupRobo
         {
             if (Module1.fStart)
             {
-                // Timer2 ticks every 1000 ms, so the shutdown starts after 180 ticks, about 3
+                // Timer2 ticks every 1000 ms, so the shutdown starts after TimeLimit ticks, about 3
                 // minutes. Example: Count = 55 leaves 125 seconds, shown as 2 min 5 s.
                 int tickCount = checked(Module1.Count + 1);
 
                 Module1.Count = tickCount;
 
-                if (tickCount > 180)
+                if (tickCount > Module1.TimeLimit)
                 {
                     Label1.Text = string.Empty;
                     Timer2.Stop();
@@ -1683,7 +1683,7 @@ namespace MyBackupRobo
                 }
                 else
                 {
-                    int remainSeconds = checked(180 - Module1.Count);
+                    int remainSeconds = checked(Module1.TimeLimit - Module1.Count);
 
                     int minutes = checked((int)Math.Round(Math.Floor(remainSeconds / 60.0)));
                     int seconds = remainSeconds % 60;
@@ -2204,7 +2204,7 @@ namespace MyBackupRobo
         private void サポートページToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            Process.Start(BrowserStartInfo("https://www.vendor.example/support.html"));
+            Process.Start(BrowserStartInfo(Module1.WEB_SUPPORT));
         }
 
         /// <summary>
@@ -2224,7 +2224,7 @@ namespace MyBackupRobo
         private void BackupRoboホームページToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            Process.Start(BrowserStartInfo("https://www.vendor.example/"));
+            Process.Start(BrowserStartInfo(Module1.WEB_HOME));
         }
 
         private void 設定ToolStripMenuItem_Click(object sender, EventArgs e)

@@ -632,7 +632,7 @@ namespace MyBackupRobo
         private void ListBox2_DragDrop(object sender, DragEventArgs e)
         {
             // Only existing files are added from a drop. Folders are ignored.
-            string[] fileList = (string[]?)e.Data.GetData("FileDrop", false);
+            string[] fileList = (string[]?)e.Data.GetData(DataFormats.FileDrop, false);
             int i = 0;
             int wk2 = unchecked(fileList.Length) - 1;
             int j = 0;

@@ -18,7 +18,7 @@ namespace MyBackupRobo
 	internal sealed class Module1
 	{
 /// <summary>
-/// 180 (units not stated in this code).
+/// Seconds of the countdown before the shutdown.
 /// </summary>
 public const int TimeLimit = 180;
 public const string WEB_HOME = "https://www.vendor.example/";

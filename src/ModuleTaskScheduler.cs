@@ -181,7 +181,7 @@ namespace MyBackupRobo
                 NewLateBinding.LateSetComplex(NewLateBinding.LateGet(taskDef, null, "Settings", new object[0], null, null, null), null, "ExecutionTimeLimit", new object[] { "P3D" }, null, null, false, true);
 
                 // 毎日のトリガー
-                trigger = RuntimeHelpers.GetObjectValue(NewLateBinding.LateGet(NewLateBinding.LateGet(taskDef, null, "Triggers", new object[0], null, null, null), null, "Create", new object[] { 2 }, null, null, null));
+                trigger = RuntimeHelpers.GetObjectValue(NewLateBinding.LateGet(NewLateBinding.LateGet(taskDef, null, "Triggers", new object[0], null, null, null), null, "Create", new object[] { TASK_TRIGGER_DAILY }, null, null, null));
                 // Built from today's date, so an hour outside 0-23 or a minute outside 0-59
                 // throws, ends up in the catch, and returns false with the exception message.
                 DateTime startTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, hour, minute, 0);
@@ -197,7 +197,7 @@ namespace MyBackupRobo
                 NewLateBinding.LateSet(trigger, null, "Enabled", new object[] { true }, null, null);
 
                 // タスクの処理
-                action = RuntimeHelpers.GetObjectValue(NewLateBinding.LateGet(NewLateBinding.LateGet(taskDef, null, "Actions", new object[0], null, null, null), null, "Create", new object[] { 0 }, null, null, null));
+                action = RuntimeHelpers.GetObjectValue(NewLateBinding.LateGet(NewLateBinding.LateGet(taskDef, null, "Actions", new object[0], null, null, null), null, "Create", new object[] { TASK_ACTION_EXEC }, null, null, null));
                 // The registered path is wherever the exe runs now; moving the exe breaks the task
                 // until it is registered again.
                 NewLateBinding.LateSet(action, null, "Path", new object[] { Application.ExecutablePath }, null, null);

@@ -113,7 +113,6 @@ namespace MyBackupRobo
                 // Any failure, including serializer construction or an unwritable folder, becomes
                 // a false return with the exception discarded.
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
                 result = false;
                 ProjectData.ClearProjectError();
             }
@@ -153,7 +152,6 @@ namespace MyBackupRobo
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
                     result = false;
                     ProjectData.ClearProjectError();
                 }
@@ -164,8 +162,7 @@ namespace MyBackupRobo
         /// <summary>結果ファイルが存在するか</summary>
         public static bool Exists()
         {
-            bool result = File.Exists(ResultFile);
-            return result;
+            return File.Exists(ResultFile);
         }
 
         /// <summary>結果ファイルを削除</summary>
@@ -183,7 +180,6 @@ namespace MyBackupRobo
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
                 ProjectData.ClearProjectError();
             }
         }

@@ -298,7 +298,7 @@ namespace MyBackupRobo
             {
                 // The listing is only a probe. It makes missing read permission fail here, with a
                 // clear message, instead of inside robocopy.
-                string[] buSourceEntries = System.IO.Directory.GetFileSystemEntries(sBuFromPath);
+                System.IO.Directory.GetFileSystemEntries(sBuFromPath);
             }
             catch (UnauthorizedAccessException)
             {
@@ -581,7 +581,7 @@ namespace MyBackupRobo
                 LookupPrivilegeValue(ref text, ref text2, ref NewState.Luid);
                 // ExitWindowsEx refuses a power-off unless SeShutdownPrivilege is enabled in the
                 // calling process's token, so this must run before the ExitWindowsEx call.
-                AdjustTokenPrivileges(TokenHandle, DisableAllPrivileges: false, ref NewState, 0, (IntPtr)0, (IntPtr)0);
+                AdjustTokenPrivileges(TokenHandle, DisableAllPrivileges: false, ref NewState, 0, IntPtr.Zero, IntPtr.Zero);
                 CloseHandle(TokenHandle);
             }
         }
@@ -685,16 +685,13 @@ namespace MyBackupRobo
 
                 // A total of zero would cause a division by zero in the percentages below, so it
                 // is reported as unavailable.
-                if (!ok || (decimal)totalNumberOfBytes == 0M)
+                if (!ok || totalNumberOfBytes == 0)
                 {
                     lblFreeSpace.Text = "取得できません";
                     pnlDriveUsed.Width = 0;
                     pnlDriveUsed.BackColor = System.Drawing.Color.SteelBlue;
                     return;
                 }
-
-                double freeGB = (double)freeBytesAvailable / 1024.0 / 1024.0 / 1024.0;
-                double totalGB = (double)totalNumberOfBytes / 1024.0 / 1024.0 / 1024.0;
 
                 // Used space is total minus total free, as a rounded percentage clamped to 0 to
                 // 100. Example: 1000 GB total with 150 GB free gives 85.
@@ -1005,8 +1002,6 @@ namespace MyBackupRobo
             }
             finally
             {
-                process.Close();
-
                 if (process != null)
                 {
                     process.Close();
@@ -1121,13 +1116,11 @@ namespace MyBackupRobo
                 DateTime sDate = Conversions.ToDate(Strings.Split(Conversions.ToString(DateAndTime.Now), " ")[0]);
                 string[] files = System.IO.Directory.GetFiles(buLog, "*", SearchOption.TopDirectoryOnly);
                 // j is the last index. With no files it is -1, so the loop ends immediately.
-                int j = (int)Math.Round(files.Length - 1.0);
+                int j = files.Length - 1;
                 int k = 0;
                 while (true)
                 {
-                    int ii = k;
-                    int jj = j;
-                    if (ii > jj)
+                    if (k > j)
                     {
                         break;
                     }
@@ -1135,7 +1128,7 @@ namespace MyBackupRobo
                     // A log is deleted only when it is strictly more than Module1.buLogDel days
                     // old. With buLogDel = 30, a file 30 days old is kept and one 31 days old is
                     // removed.
-                    if (Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(DateAndTime.DateDiff("d", fileLastUpDate, sDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1)) > Module1.buLogDel)
+                    if (Conversions.ToInteger(DateAndTime.DateDiff("d", fileLastUpDate, sDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1)) > Module1.buLogDel)
                     {
                         System.IO.File.Delete(files[k]);
                     }
@@ -1685,7 +1678,7 @@ namespace MyBackupRobo
                 {
                     int remainSeconds = checked(Module1.TimeLimit - Module1.Count);
 
-                    int minutes = checked((int)Math.Round(Math.Floor(remainSeconds / 60.0)));
+                    int minutes = remainSeconds / 60;
                     int seconds = remainSeconds % 60;
 
                     Button3.Enabled = true;

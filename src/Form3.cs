@@ -389,7 +389,7 @@ namespace MyBackupRobo
             // folder is marked yellow and counted.
             foreach (Control ct in TabPage1.Controls)
             {
-                if ((object)ct.GetType() == (object)typeof(TextBox) & string.Equals(ct.Name, TextBox5.Name, StringComparison.Ordinal) == false)
+                if (ct.GetType() == typeof(TextBox) & string.Equals(ct.Name, TextBox5.Name, StringComparison.Ordinal) == false)
                 {
                     if (Directory.Exists(ct.Text))
                     {
@@ -428,10 +428,10 @@ namespace MyBackupRobo
             // These hold the last index, so an empty list gives -1.
             int buFldr = checked(ListBox1.Items.Count - 1);
             int buFile = checked(ListBox2.Items.Count - 1);
-            // buFldr + 1 - 1 + 1 equals the item count. An empty list yields a zero-length array,
+            // buFldr + 1 equals the item count. An empty list yields a zero-length array,
             // the copy loop below does not run, and an empty array is serialized.
-            Class1.clsSettingSave[] bufder = new Class1.clsSettingSave[checked(buFldr + 1 - 1 + 1)];
-            Class1.clsSettingSave[] bufile = new Class1.clsSettingSave[checked(buFile + 1 - 1 + 1)];
+            Class1.clsSettingSave[] bufder = new Class1.clsSettingSave[checked(buFldr + 1)];
+            Class1.clsSettingSave[] bufile = new Class1.clsSettingSave[checked(buFile + 1)];
             st.buSource = buSource;
             st.buLog = logDir;
             if (rdoGeneration1.Checked)
@@ -459,9 +459,7 @@ namespace MyBackupRobo
             // The wildcard text is stored exactly as typed, semicolon-separated, with no
             // validation.
             st.exWild = TextBox4.Text;
-            int sNum = buFldr;
             int j = 0;
-            int k;
             XmlSerializer ser;
             XmlSerializer ser2;
             StreamWriter sw;
@@ -472,9 +470,7 @@ namespace MyBackupRobo
             Class1.clsSettingSave2 stAuto;
             while (true)
             {
-                int wh = j;
-                int sh = sNum;
-                if (wh > sh)
+                if (j > buFldr)
                 {
                     break;
                 }
@@ -484,13 +480,10 @@ namespace MyBackupRobo
                 j = checked(j + 1);
             }
 
-            k = buFile;
             int l = 0;
             while (true)
             {
-                int wi = l;
-                int si = k;
-                if (wi > si)
+                if (l > buFile)
                 {
                     break;
                 }
@@ -528,8 +521,8 @@ namespace MyBackupRobo
                 pbauto = MyProject.Forms.Form1.rdoStartupShutdown.Checked;
             }
 
-            Module1.pbauto_bu = (int)(pbauto ? 1 : 0);
-            stAuto.auto_bu = (int)(pbauto ? 1 : 0);
+            Module1.pbauto_bu = (pbauto ? 1 : 0);
+            stAuto.auto_bu = (pbauto ? 1 : 0);
             stAuto.daily_hour = Convert.ToInt32(MyProject.Forms.Form1.cmbHour.SelectedItem);
             stAuto.daily_minute = Convert.ToInt32(MyProject.Forms.Form1.cmbMinute.SelectedItem);
             serAuto = new XmlSerializer(typeof(Class1.clsSettingSave2));
@@ -632,15 +625,13 @@ namespace MyBackupRobo
         private void ListBox2_DragDrop(object sender, DragEventArgs e)
         {
             // Only existing files are added from a drop. Folders are ignored.
-            string[] fileList = (string[]?)e.Data.GetData(DataFormats.FileDrop, false);
+            string[] fileList = (string[])e.Data.GetData(DataFormats.FileDrop, false);
             int i = 0;
-            int wk2 = unchecked(fileList.Length) - 1;
+            int wk2 = fileList.Length - 1;
             int j = 0;
             while (true)
             {
-                int wh = j;
-                int sh = wk2;
-                if (wh > sh)
+                if (j > wk2)
                 {
                     break;
                 }
@@ -651,9 +642,7 @@ namespace MyBackupRobo
                     int x = 0;
                     while (true)
                     {
-                        int wj = x;
-                        int sj = aa;
-                        if (wj > sj)
+                        if (x > aa)
                         {
                             break;
                         }
@@ -716,9 +705,7 @@ namespace MyBackupRobo
             int wk = 0;
             while (true)
             {
-                int wj = wk;
-                int sj = j;
-                if (wj > sj)
+                if (wk > j)
                 {
                     break;
                 }
@@ -771,9 +758,7 @@ namespace MyBackupRobo
                     int wk = 0;
                     while (true)
                     {
-                        int wj = wk;
-                        int wh = wk2;
-                        if (wj > wh)
+                        if (wk > wk2)
                         {
                             break;
                         }

@@ -82,9 +82,6 @@ public static bool IsDuplicate = false;
 #endregion
 public static clsSettingSave[] SetLoadAry(string ary)
 		{
-			Stopwatch sw = new Stopwatch();
-			sw.Start();
-			
 			XmlSerializer s = new XmlSerializer(typeof(clsSettingSave[]));
 			// Reads the file as UTF-8 without a BOM.
 			using StreamReader sr = new StreamReader(ary, new UTF8Encoding(false));
@@ -95,9 +92,6 @@ public static clsSettingSave[] SetLoadAry(string ary)
 
 public static clsSettingSave SetObj(string ary2)
 		{
-			Stopwatch sw2 = new Stopwatch();
-			sw2.Start();
-			
 			XmlSerializer s = new XmlSerializer(typeof(clsSettingSave));
 			using StreamReader sr = new StreamReader(ary2, new UTF8Encoding(false));
 			clsSettingSave temp = (clsSettingSave)s.Deserialize(sr);
@@ -107,9 +101,6 @@ public static clsSettingSave SetObj(string ary2)
 
 public static clsSettingSave2 SetObj2(string ary2)
 		{
-			Stopwatch sw2 = new Stopwatch();
-			sw2.Start();
-			
 			XmlSerializer s = new XmlSerializer(typeof(clsSettingSave2));
 			using StreamReader sr = new StreamReader(ary2, new UTF8Encoding(false));
 			clsSettingSave2 temp = (clsSettingSave2)s.Deserialize(sr);
@@ -222,15 +213,12 @@ public static string sWeek()
 			DateTime dtNow = DateTime.Today; //現在日時を取得
 			CultureInfo ci1 = new CultureInfo("en-US");
 			//英語の曜日名を文字列で返す
-			return dtNow.ToString("ddd", ci1).ToString().ToString();
+			return dtNow.ToString("ddd", ci1);
 		}
 
 		//ローディング読込み
 public static void f1Load()
 		{
-			Stopwatch sw = new Stopwatch();
-			sw.Start();
-			
 			//【 ソースフォルダ、保存先パス、ログの格納先を取得する】
 			clsSettingSave buAry = SetObj(fn_budir);
 			
@@ -353,7 +341,7 @@ public static void f1Load()
 public static void roboRead()
 		{
 			//【ロボコピーの起動準備】
-			string objStTemp = Environment.GetFolderPath(Environment.SpecialFolder.System).ToString();
+			string objStTemp = Environment.GetFolderPath(Environment.SpecialFolder.System);
 			
 			//【 ソースフォルダ、保存先パス、ログの格納先を取得する】
 			string bus = default;

@@ -88,7 +88,6 @@ public static void buStart()
 			MyBackupRobo.My.MyProject.Forms.Form1.MenuStrip1.Enabled = false;
 
 			MyBackupRobo.My.MyProject.Forms.Form1.Button1.Enabled = true;
-			MyBackupRobo.My.MyProject.Forms.Form1.Button1.Enabled = true;
 			MyBackupRobo.My.MyProject.Forms.Form1.Button3.Enabled = false;
 
 			// Controls are locked and robocopy is started only when BackgroundWorker1 is idle;

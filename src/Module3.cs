@@ -66,7 +66,7 @@ public static string log_dConvert(string d)
 			s[1] = (Array.IndexOf(sT.AbbreviatedMonthNames, s[1]) + 1).ToString().PadLeft(2, '0');
 			string aaa = s[4] + "年 " + s[1] + "月 " + s[2] + "日 ";
 			aaa = aaa + DateAndTime.WeekdayName(DateAndTime.Weekday(Conversions.ToDate(aaa), Constants.vbSunday), false, Constants.vbUseSystemDayOfWeek) + "　" + s[3];
-			return aaa.ToString();
+			return aaa;
 		}
 
 		//【暗号化】

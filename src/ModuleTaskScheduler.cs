@@ -29,8 +29,7 @@ namespace MyBackupRobo
         /// <returns><para>現在のユーザー名</para></returns>
         private static string GetTaskUserName()
         {
-            string result = Environment.UserName;
-            return result;
+            return Environment.UserName;
         }
 
         /// <summary><para>ユーザー名衝突回避用タスク名（毎日バックアップ）を生成</para></summary>
@@ -39,16 +38,14 @@ namespace MyBackupRobo
         {
             // The user name suffix gives each Windows account its own task in the shared root
             // folder, e.g. BackupRobo_Daily_alice.
-            string result = "BackupRobo_Daily_" + GetTaskUserName();
-            return result;
+            return "BackupRobo_Daily_" + GetTaskUserName();
         }
 
         /// <summary><para>ユーザー名衝突回避用タスク名（結果表示）を生成</para></summary>
         /// <returns><para>ユーザー名付きのタスク名</para></returns>
         private static string GetResultTaskName()
         {
-            string result = "BackupRobo_Result_" + GetTaskUserName();
-            return result;
+            return "BackupRobo_Result_" + GetTaskUserName();
         }
 
         /// <summary><para>Task Schedulerサービスに接続し、サービスオブジェクトを返す</para></summary>
@@ -106,8 +103,7 @@ namespace MyBackupRobo
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                detail = exception.Message;
+                detail = ex.Message;
                 result = false;
                 ProjectData.ClearProjectError();
             }
@@ -227,8 +223,7 @@ namespace MyBackupRobo
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                detail = exception.Message;
+                detail = ex.Message;
                 result = false;
                 ProjectData.ClearProjectError();
             }
@@ -303,8 +298,7 @@ namespace MyBackupRobo
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                detail = exception.Message;
+                detail = ex.Message;
                 result = false;
                 ProjectData.ClearProjectError();
             }
@@ -342,8 +336,7 @@ namespace MyBackupRobo
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                detail = exception.Message;
+                detail = ex.Message;
                 result = false;
                 ProjectData.ClearProjectError();
             }

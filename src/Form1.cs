@@ -147,13 +147,13 @@ namespace MyBackupRobo
         {
             Module1.HideOpenLogButton = false;
 
-            string sBuSource = Module1.pbBuTarget;
+            string sBuTarget = Module1.pbBuTarget;
             // This checks the raw command line. CurrentRunMode is set from the same "/daily"
             // argument in Form1_Load.
             bool isDaily = Environment.GetCommandLineArgs().Any(arg => arg.Equals("/daily", StringComparison.OrdinalIgnoreCase));
 
             // バックアップ先が未設定の場合
-            if (sBuSource == null || sBuSource.Trim() == "")
+            if (sBuTarget == null || sBuTarget.Trim() == "")
             {
                 // A "/daily" run has no user watching, so instead of a message box it records a
                 // failure, shows the result form and closes the app.
@@ -189,7 +189,7 @@ namespace MyBackupRobo
             
             // バックアップ先
 
-           string sBuTargetRoot = System.IO.Path.GetPathRoot(sBuSource);
+           string sBuTargetRoot = System.IO.Path.GetPathRoot(sBuTarget);
 
             // バックアップ先のドライブが見つからない場合
             if (sBuTargetRoot == null ||sBuTargetRoot.Trim() == "" || !System.IO.Directory.Exists(sBuTargetRoot))
@@ -217,7 +217,7 @@ namespace MyBackupRobo
                     "設定されているバックアップ先が見つかりません。" + Environment.NewLine + Environment.NewLine +
                     "外付けSSD／HDDなどを接続してから、" + Environment.NewLine +
                     "もう一度バックアップを実行してください。" + Environment.NewLine + Environment.NewLine +
-                    "バックアップ先：" + sBuSource,
+                    "バックアップ先：" + sBuTarget,
                     "バックアップ先を確認してください",
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Warning);
@@ -576,9 +576,9 @@ namespace MyBackupRobo
                     Attributes = 2,
                     PrivilegeCount = 1
                 };
-                string text = null;
-                string text2 = "SeShutdownPrivilege";
-                LookupPrivilegeValue(ref text, ref text2, ref NewState.Luid);
+                string systemName = null;
+                string privilegeName = "SeShutdownPrivilege";
+                LookupPrivilegeValue(ref systemName, ref privilegeName, ref NewState.Luid);
                 // ExitWindowsEx refuses a power-off unless SeShutdownPrivilege is enabled in the
                 // calling process's token, so this must run before the ExitWindowsEx call.
                 AdjustTokenPrivileges(TokenHandle, DisableAllPrivileges: false, ref NewState, 0, IntPtr.Zero, IntPtr.Zero);
@@ -855,7 +855,7 @@ namespace MyBackupRobo
 
             try
             {
-                string winFolder =
+                string systemFolder =
                     Environment.GetFolderPath(
                         Environment.SpecialFolder.System);
 
@@ -889,10 +889,10 @@ namespace MyBackupRobo
                 // バックアップ総件数
                 //------------------------------
 
-                int jj = Module1.maxLine;
+                int totalLines = Module1.maxLine;
 
                 process.StartInfo.FileName =
-                    winFolder + "\\robocopy.exe";
+                    systemFolder + "\\robocopy.exe";
 
                 process.StartInfo.UseShellExecute = false;
                 process.StartInfo.RedirectStandardOutput = true;
@@ -914,16 +914,16 @@ namespace MyBackupRobo
 
                 // Robocopy arguments. /MIR makes the destination an exact mirror, so files missing
                 // from the source are deleted at the destination. /XD and /XF take the excluded
-                // folder and file lists from Module1.Ary1 and Ary2. /XJD and /XJF skip junction
-                // points. /R:60 /W:10 retries a locked file 60 times, 10 seconds apart, so one
+                // folder and file lists from Module1.exDirArgs and exFileArgs. /XJD and /XJF skip
+                // junction points. /R:60 /W:10 retries a locked file 60 times, 10 seconds apart, so one
                 // file can hold the copy for up to 10 minutes. /TEE writes to the console as well
                 // as the log, which is what lets the loop below read standard output. /NP keeps
                 // per-file percentages out of that output.
                 process.StartInfo.Arguments =
                     QuoteArgument(src) + " " + QuoteArgument(des) +
                     " /MIR" +
-                    " /XD " + Module1.Ary1 +
-                    " /XF " + Module1.Ary2 +
+                    " /XD " + Module1.exDirArgs +
+                    " /XF " + Module1.exFileArgs +
                     " /XJD /XJF" +
                     " /NP /R:60 /W:10" +
                     " /COPY:DAT" +
@@ -938,9 +938,10 @@ namespace MyBackupRobo
                     process.Id.ToString());
 
                 // Progress is driven by counting output lines against Module1.maxLine, the line
-                // total collected earlier. Example: jj = 400 and i = 100 gives 100 / 4.0 = 25%.
-                // When jj is 0 the loop is skipped and the bar never moves before WaitForExit.
-                for (int i = 1; i <= jj; i++)
+                // total collected earlier. Example: totalLines = 400 and i = 100 gives 100 / 4.0 =
+                // 25%. When totalLines is 0 the loop is skipped and the bar never moves before
+                // WaitForExit.
+                for (int i = 1; i <= totalLines; i++)
                 {
                     if (BackgroundWorker1.CancellationPending)
                     {
@@ -953,7 +954,7 @@ namespace MyBackupRobo
                     // Progress 描画
                     bw.ReportProgress(
                         (int)Math.Round(
-                            (double)i / (jj / 100.0)));
+                            (double)i / (totalLines / 100.0)));
 
                 }
 
@@ -1659,24 +1660,24 @@ namespace MyBackupRobo
             if (Module1.fStart)
             {
                 // Timer2 ticks every 1000 ms, so the shutdown starts after TimeLimit ticks, about 3
-                // minutes. Example: Count = 55 leaves 125 seconds, shown as 2 min 5 s.
-                int tickCount = checked(Module1.Count + 1);
+                // minutes. Example: shutdownCount = 55 leaves 125 seconds, shown as 2 min 5 s.
+                int tickCount = checked(Module1.shutdownCount + 1);
 
-                Module1.Count = tickCount;
+                Module1.shutdownCount = tickCount;
 
                 if (tickCount > Module1.TimeLimit)
                 {
                     Label1.Text = string.Empty;
                     Timer2.Stop();
                     Module1.fStart = false;
-                    Module1.Count = 0;
+                    Module1.shutdownCount = 0;
                     Button3.Enabled = false;
                     Timer1.Stop();
                     ShutdownComputer();
                 }
                 else
                 {
-                    int remainSeconds = checked(Module1.TimeLimit - Module1.Count);
+                    int remainSeconds = checked(Module1.TimeLimit - Module1.shutdownCount);
 
                     int minutes = remainSeconds / 60;
                     int seconds = remainSeconds % 60;
@@ -1825,12 +1826,12 @@ namespace MyBackupRobo
                         string loginPassword = "";
                         bool noPassword = false;
 
-                        using (frmPwd f1 = new frmPwd())
+                        using (frmPwd fPwd = new frmPwd())
                         {
                             // Cancelling the password prompt puts the radio buttons and time back
                             // to the loaded values and keeps the form open. A closed form is
                             // therefore never left with an unregistered schedule.
-                            if (f1.ShowDialog(this) != DialogResult.OK)
+                            if (fPwd.ShowDialog(this) != DialogResult.OK)
                             {
                                 RestoreScheduleSetting();
 
@@ -1838,8 +1839,8 @@ namespace MyBackupRobo
                                 return;
                             }
 
-                            loginPassword = f1.PasswordText;
-                            noPassword = f1.NoPassword;
+                            loginPassword = fPwd.PasswordText;
+                            noPassword = fPwd.NoPassword;
                         }
 
                         taskErr = "";
@@ -2044,7 +2045,7 @@ namespace MyBackupRobo
 
                 Timer2.Stop();
                 Module1.fStart = false;
-                Module1.Count = 0;
+                Module1.shutdownCount = 0;
                 Button3.Enabled = false;
 
                 TopMost = false;

@@ -430,8 +430,8 @@ namespace MyBackupRobo
             int buFile = checked(ListBox2.Items.Count - 1);
             // buFldr + 1 equals the item count. An empty list yields a zero-length array,
             // the copy loop below does not run, and an empty array is serialized.
-            Class1.clsSettingSave[] bufder = new Class1.clsSettingSave[checked(buFldr + 1)];
-            Class1.clsSettingSave[] bufile = new Class1.clsSettingSave[checked(buFile + 1)];
+            Class1.clsSettingSave[] exDirEntries = new Class1.clsSettingSave[checked(buFldr + 1)];
+            Class1.clsSettingSave[] exFileEntries = new Class1.clsSettingSave[checked(buFile + 1)];
             st.buSource = buSource;
             st.buLog = logDir;
             if (rdoGeneration1.Checked)
@@ -447,15 +447,15 @@ namespace MyBackupRobo
                 st.buTarget = weeklyDir;
             }
 
-            int wk3 = 0;
+            int logKeepDays = 0;
             // Text that is not an integer falls back to 7 days. Zero or negative numbers parse and
             // are stored as entered.
-            if (!int.TryParse(TextBox5.Text, out wk3))
+            if (!int.TryParse(TextBox5.Text, out logKeepDays))
             {
-                wk3 = 7;
+                logKeepDays = 7;
             }
 
-            st.buLogDel = wk3;
+            st.buLogDel = logKeepDays;
             // The wildcard text is stored exactly as typed, semicolon-separated, with no
             // validation.
             st.exWild = TextBox4.Text;
@@ -465,7 +465,7 @@ namespace MyBackupRobo
             StreamWriter sw;
             StreamWriter sw2;
             StreamWriter sw3;
-            string ad;
+            string autoBuPath;
             XmlSerializer serAuto;
             Class1.clsSettingSave2 stAuto;
             while (true)
@@ -475,8 +475,8 @@ namespace MyBackupRobo
                     break;
                 }
 
-                bufder[j] = new Class1.clsSettingSave();
-                bufder[j].exDir = ListBox1.Items[j].ToString();
+                exDirEntries[j] = new Class1.clsSettingSave();
+                exDirEntries[j].exDir = ListBox1.Items[j].ToString();
                 j = checked(j + 1);
             }
 
@@ -488,8 +488,8 @@ namespace MyBackupRobo
                     break;
                 }
 
-                bufile[l] = new Class1.clsSettingSave();
-                bufile[l].exFiles = ListBox2.Items[l].ToString();
+                exFileEntries[l] = new Class1.clsSettingSave();
+                exFileEntries[l].exFiles = ListBox2.Items[l].ToString();
                 l = checked(l + 1);
             }
 
@@ -502,12 +502,12 @@ namespace MyBackupRobo
             sw2 = new StreamWriter(exDir, false, new UTF8Encoding(false));
             sw3 = new StreamWriter(exFile, false, new UTF8Encoding(false));
             ser.Serialize(sw, st);
-            ser2.Serialize(sw2, bufder);
-            ser3.Serialize(sw3, bufile);
+            ser2.Serialize(sw2, exDirEntries);
+            ser3.Serialize(sw3, exFileEntries);
             sw.Close();
             sw2.Close();
             sw3.Close();
-            ad = Module1.dirSet + @"\auto_bu.xml";
+            autoBuPath = Module1.dirSet + @"\auto_bu.xml";
             stAuto = new Class1.clsSettingSave2();
             bool pbauto;
             // On first setup, startup/shutdown backup is forced on. Otherwise the choice currently
@@ -526,9 +526,9 @@ namespace MyBackupRobo
             stAuto.daily_hour = Convert.ToInt32(MyProject.Forms.Form1.cmbHour.SelectedItem);
             stAuto.daily_minute = Convert.ToInt32(MyProject.Forms.Form1.cmbMinute.SelectedItem);
             serAuto = new XmlSerializer(typeof(Class1.clsSettingSave2));
-            using (var stream22 = new StreamWriter(ad, false, new UTF8Encoding(false)))
+            using (var autoBuWriter = new StreamWriter(autoBuPath, false, new UTF8Encoding(false)))
             {
-                serAuto.Serialize(stream22, stAuto);
+                serAuto.Serialize(autoBuWriter, stAuto);
             }
 
             if (isFirstSetup)
@@ -690,11 +690,11 @@ namespace MyBackupRobo
             dlg.SelectedPath = @"C:\Users\";
             dlg.ShowNewFolderButton = false;
             int i = 0;
-            string dlgResult = dlg.SelectedPath.ToString();
+            string selectedFolder = dlg.SelectedPath.ToString();
             // Cancelling returns before Save is enabled, so a dismissed dialog changes nothing.
             if (dlg.ShowDialog(this) == DialogResult.OK)
             {
-                dlgResult = dlg.SelectedPath.ToString();
+                selectedFolder = dlg.SelectedPath.ToString();
             }
             else
             {
@@ -710,7 +710,7 @@ namespace MyBackupRobo
                     break;
                 }
 
-                if (string.Equals(ListBox1.Items[wk].ToString(), dlgResult, StringComparison.Ordinal) == true)
+                if (string.Equals(ListBox1.Items[wk].ToString(), selectedFolder, StringComparison.Ordinal) == true)
                 {
                     i = checked(i + 1);
                 }
@@ -725,7 +725,7 @@ namespace MyBackupRobo
             }
             else
             {
-                ListBox1.Items.Add(dlgResult);
+                ListBox1.Items.Add(selectedFolder);
             }
 
             Button4.Enabled = true;

@@ -40,7 +40,7 @@ public static string pbBuTarget;
 public static string pbBuLog;
 public static int buLogDel;
 public static bool fStart = false;
-public static int Count = 0;
+public static int shutdownCount = 0;
 public static int noClose = 0;
 public static int maxLine = 0;
 public static int maxLine2 = 0;
@@ -54,8 +54,8 @@ public static bool SkipAutoBackupOnce = false;
 public static string exWildSave;
 public static clsSettingSave[] loadAry1;
 public static clsSettingSave[] loadAry2;
-public static string Ary1;
-public static string Ary2;
+public static string exDirArgs;
+public static string exFileArgs;
 public static int pbauto_bu;
 public static int pbdaily_hour;
 public static int pbdaily_minute;
@@ -317,10 +317,10 @@ public static void f1Load()
 
 			// Each custom folder entry is added as ' "name"' and blank entries are skipped, so the
 			// string starts with a space and splices straight after /XD.
-			Ary1 = resultBuilder + StandardExDir;
+			exDirArgs = resultBuilder + StandardExDir;
 			// The standard exclusions always go first. With an empty exWild the result is "
 			// NTUSER.DAT* " followed by the per-file entries.
-			Ary2 = StandardExWild + " " + exWild + resultBuilder2;
+			exFileArgs = StandardExWild + " " + exWild + resultBuilder2;
 			
 			if (pbauto_bu == 0)
 			{
@@ -341,7 +341,7 @@ public static void f1Load()
 public static void roboRead()
 		{
 			//【ロボコピーの起動準備】
-			string objStTemp = Environment.GetFolderPath(Environment.SpecialFolder.System);
+			string systemFolder = Environment.GetFolderPath(Environment.SpecialFolder.System);
 			
 			//【 ソースフォルダ、保存先パス、ログの格納先を取得する】
 			string bus = default;
@@ -356,9 +356,9 @@ public static void roboRead()
 			{
 				// buType 7 sends each run into a weekday subfolder, so seven rotating copies are
 				// kept.
-				string objString1 = sWeek(); //曜日出力:"Mon"
+				string weekday = sWeek(); //曜日出力:"Mon"
 
-				but = pbBuTarget.ToString() + "\\" + objString1;
+				but = pbBuTarget.ToString() + "\\" + weekday;
 			}
 			else
 			{
@@ -371,7 +371,7 @@ public static void roboRead()
 
 			Process p = new Process();
 
-			p.StartInfo.FileName = objStTemp + "\\robocopy.exe";
+			p.StartInfo.FileName = systemFolder + "\\robocopy.exe";
 			p.StartInfo.UseShellExecute = false;
 			p.StartInfo.RedirectStandardOutput = true;
 			p.StartInfo.RedirectStandardInput = true;
@@ -391,7 +391,7 @@ public static void roboRead()
 
 			// /XD で除外フォルダ、/XF で除外ファイルを指定する
 			// R=0/W=0 で読み取りエラー時のリトライを防止、/BYTES でバイト単位ログ出力
-			p.StartInfo.Arguments = QuoteArgument(bus) + " " + QuoteArgument(but) + " /MIR /XD " + Ary1 + " /XF " + Ary2 + " /XJD /XJF /NP /R:0 /W:0 " + "/COPY:DAT " + "/LOG:" + QuoteArgument(log) + " /L /V /TEE " + "/FP /BYTES";
+			p.StartInfo.Arguments = QuoteArgument(bus) + " " + QuoteArgument(but) + " /MIR /XD " + exDirArgs + " /XF " + exFileArgs + " /XJD /XJF /NP /R:0 /W:0 " + "/COPY:DAT " + "/LOG:" + QuoteArgument(log) + " /L /V /TEE " + "/FP /BYTES";
 
 			p.Start();
 			// Must come after Start; reading the redirected output asynchronously keeps a full
@@ -534,8 +534,8 @@ public static bool IsWakeTimerEnabled()
 					if (!m.Success)
 						return false;
 					
-					int ivV = Convert.ToInt32(m.Groups[1].Value.Substring(2), 16);
-					return (ivV == 1);
+					int acValue = Convert.ToInt32(m.Groups[1].Value.Substring(2), 16);
+					return (acValue == 1);
 				}
 				
 			}

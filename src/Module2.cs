@@ -43,12 +43,12 @@ public static void buStart()
 			noClose = 1;
 
 			//【保存先ルート】
-			string pbBuption = Path.GetPathRoot(pbBuTarget);
+			string targetRoot = Path.GetPathRoot(pbBuTarget);
 
 			//【保存先ルート：有無判定】
-			if ((pbBuption.Substring(0, 1) != @"\") && !Directory.Exists(pbBuption))
+			if ((targetRoot.Substring(0, 1) != @"\") && !Directory.Exists(targetRoot))
 			{
-				MessageBox.Show("【 " + pbBuption.Substring(0, 1) + " ドライブ 】が見つかりません！" + "\r\n" + "バックアップ先フォルダをもう一度ご確認ください！", "【 " + pbBuption.Substring(0, 1) + " ドライブ 】不明", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show("【 " + targetRoot.Substring(0, 1) + " ドライブ 】が見つかりません！" + "\r\n" + "バックアップ先フォルダをもう一度ご確認ください！", "【 " + targetRoot.Substring(0, 1) + " ドライブ 】不明", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
                 //メイン画面と同じ位置に表示する
                 Form f3 = new Form3();
@@ -59,9 +59,9 @@ public static void buStart()
                 noClose = 0;
                 return;
 			}
-			else if (pbBuption.Substring(0, 1) == @"\" && !Directory.Exists(pbBuption))
+			else if (targetRoot.Substring(0, 1) == @"\" && !Directory.Exists(targetRoot))
 			{
-				MessageBox.Show("ネットワークパスが見つかりません" + "\r\n" + "\r\n" + "　　　" + pbBuption + "\r\n" + "\r\n" + "バックアップ先フォルダをもう一度ご確認ください！", "【 " + pbBuption + " 】", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show("ネットワークパスが見つかりません" + "\r\n" + "\r\n" + "　　　" + targetRoot + "\r\n" + "\r\n" + "バックアップ先フォルダをもう一度ご確認ください！", "【 " + targetRoot + " 】", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
                 //メイン画面と同じ位置に表示する
                 Form f3 = new Form3();

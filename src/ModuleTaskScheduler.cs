@@ -151,11 +151,11 @@ namespace MyBackupRobo
                 NewLateBinding.LateSetComplex(NewLateBinding.LateGet(taskDef, null, "RegistrationInfo", new object[0], null, null, null), null, "Author", new object[] { "BackupRobo" }, null, null, false, true);
 
                 // タスクのプリンシパル（登録したユーザーで実行）
-                bool runAsCurrentUser = noPassword;
+                bool useInteractiveToken = noPassword;
                 // InteractiveToken runs only while the user is logged on but needs no stored
                 // password; the Password logon type stores the credentials so the task can run
                 // logged off.
-                if (runAsCurrentUser)
+                if (useInteractiveToken)
                 {
                     NewLateBinding.LateSetComplex(NewLateBinding.LateGet(taskDef, null, "Principal", new object[0], null, null, null), null, "UserId", new object[] { currentUser }, null, null, false, true);
                     NewLateBinding.LateSetComplex(NewLateBinding.LateGet(taskDef, null, "Principal", new object[0], null, null, null), null, "LogonType", new object[] { TASK_LOGON_INTERACTIVE_TOKEN }, null, null, false, true);
@@ -201,7 +201,7 @@ namespace MyBackupRobo
                 NewLateBinding.LateSet(action, null, "WorkingDirectory", new object[] { Path.GetDirectoryName(Application.ExecutablePath) }, null, null);
 
                 // タスクを登録
-                if (runAsCurrentUser)
+                if (useInteractiveToken)
                 {
                     // TASK_CREATE_OR_UPDATE replaces an existing task of the same name. The bool
                     // array marks which arguments are copied back after the call; the password

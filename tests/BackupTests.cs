@@ -165,7 +165,7 @@ namespace MyBackupRobo.Tests
                 Ui.Click<Form9>(f => f.Button1);
                 Ui.Until(f1, () => f1.Label1.Text.Contains("秒後にシャットダウンに移行します"));
                 Assert.True(File.Exists(Daily("a.txt")));
-                Module1.Count = 178;
+                Module1.shutdownCount = 178;
 
                 Ui.Until(f1, () => File.Exists(ShutdownLog));
                 Assert.Contains("flags=12", File.ReadAllText(ShutdownLog));
@@ -189,7 +189,7 @@ namespace MyBackupRobo.Tests
                 Ui.Do(f1, () => typeof(Form).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .Invoke(f1, new object[] { new KeyEventArgs(Keys.F12) }));
                 Ui.Until(f1, () => !Module1.fStart && Module1.noClose == 0);
-                Module1.Count = 178;
+                Module1.shutdownCount = 178;
                 System.Threading.Thread.Sleep(2500);
 
                 Assert.False(File.Exists(ShutdownLog));

@@ -1154,7 +1154,7 @@ namespace MyBackupRobo
                 (Module1.BackupResult ==
                     Module1.BackupResultType.Failed);
 
-            // バックアップのみ
+            // バックアップのみか判定
             if (Module1.buOnly == 0) // 通常バックアップ（バックアップ後にシャットダウン）
             {
                 // Partial success and failure never start the shutdown countdown. The controls are
@@ -1232,7 +1232,7 @@ namespace MyBackupRobo
                 Label3.Visible = false;
             }
 
-            // ダーイリ
+            // デイリー
             if (Module1.CurrentRunMode == Module1.BackupRunMode.Daily)
             {
                 ModuleDailyResult.SaveResult();

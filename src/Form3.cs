@@ -807,7 +807,7 @@ namespace MyBackupRobo
             ary3.Add(TextBox2.Text);
             Button4.Enabled = true;
             // Save is enabled unless either the source or the target is blank after trimming.
-            // Folder existence is checked only on save.
+            // This handler does not check that the folders exist.
             foreach (object field in ary3)
             {
                 if (string.Equals(Strings.Trim(Convert.ToString(field)), "", StringComparison.Ordinal) == true)

@@ -21,7 +21,7 @@ namespace MyBackupRobo
 	public class frmUpdate : Form
 	{
 		// =========================
-		// Designer品質コード
+		// Designer Code
 		// =========================
 		[DebuggerNonUserCode()]
 		protected override void Dispose(bool disposing)

@@ -2099,8 +2099,6 @@ namespace MyBackupRobo
             Timer2.Stop();
             Module1.fStart = false;
 
-            Timer3.Stop();
-
             TopMost = false;
 
             MyProject.Forms.Form5.Close();

@@ -155,7 +155,7 @@ namespace MyBackupRobo
                     // never reach the list.
                     if (stLoad is not null && stLoad.exDir is not null)
                     {
-                        string sLoad = stLoad.exDir.ToString().Trim();
+                        string sLoad = stLoad.exDir.Trim();
                         if (string.Equals(sLoad, "", StringComparison.Ordinal) == false)
                         {
                             ListBox1.Items.Add(sLoad);
@@ -171,7 +171,7 @@ namespace MyBackupRobo
                 {
                     if (stLoad is not null && stLoad.exFiles is not null)
                     {
-                        string sLoad = stLoad.exFiles.ToString().Trim();
+                        string sLoad = stLoad.exFiles.Trim();
                         if (string.Equals(sLoad, "", StringComparison.Ordinal) == false)
                         {
                             ListBox2.Items.Add(sLoad);
@@ -495,7 +495,6 @@ namespace MyBackupRobo
 
             ser = new XmlSerializer(typeof(Class1.clsSettingSave));
             ser2 = new XmlSerializer(typeof(Class1.clsSettingSave[]));
-            XmlSerializer ser3 = new XmlSerializer(typeof(Class1.clsSettingSave[]));
             // Each file is overwritten (append is false) and written as UTF-8 without a byte order
             // mark.
             sw = new StreamWriter(buDir, false, new UTF8Encoding(false));
@@ -503,7 +502,7 @@ namespace MyBackupRobo
             sw3 = new StreamWriter(exFile, false, new UTF8Encoding(false));
             ser.Serialize(sw, st);
             ser2.Serialize(sw2, exDirEntries);
-            ser3.Serialize(sw3, exFileEntries);
+            ser2.Serialize(sw3, exFileEntries);
             sw.Close();
             sw2.Close();
             sw3.Close();
@@ -636,7 +635,7 @@ namespace MyBackupRobo
                     break;
                 }
 
-                if (File.Exists(fileList[j].ToString()))
+                if (File.Exists(fileList[j]))
                 {
                     int aa = checked(ListBox2.Items.Count - 1);
                     int x = 0;
@@ -649,7 +648,7 @@ namespace MyBackupRobo
 
                         // i counts the matches for the current dropped file. It is reset after
                         // each file so that one duplicate does not block the rest.
-                        if (string.Equals(ListBox2.Items[x].ToString(), fileList[j].ToString(), StringComparison.Ordinal) == true)
+                        if (string.Equals(ListBox2.Items[x].ToString(), fileList[j], StringComparison.Ordinal) == true)
                         {
                             i = checked(i + 1);
                         }
@@ -763,7 +762,7 @@ namespace MyBackupRobo
                             break;
                         }
 
-                        if (string.Equals(ListBox2.Items[wk].ToString(), filePath.ToString(), StringComparison.Ordinal) == true)
+                        if (string.Equals(ListBox2.Items[wk].ToString(), filePath, StringComparison.Ordinal) == true)
                         {
                             i = checked(i + 1);
                         }
@@ -775,7 +774,7 @@ namespace MyBackupRobo
                     // counter is reset for each file.
                     if (i == 0)
                     {
-                        ListBox2.Items.Add(filePath.ToString()); // 絶対パスで登録
+                        ListBox2.Items.Add(filePath); // 絶対パスで登録
                     }
 
                     i = 0;
@@ -784,7 +783,6 @@ namespace MyBackupRobo
                 Button4.Enabled = true;
             }
 
-            op.Dispose();
         }
 
         private void Button7_Click(object sender, EventArgs e)

@@ -1,6 +1,4 @@
-using System.Web.Script.Serialization;
 using System.Windows.Forms;
-using Newtonsoft.Json.Linq;
 
 namespace MyBackupRobo
 {

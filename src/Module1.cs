@@ -73,7 +73,7 @@ public enum BackupResultType
 	Failed = 2
 }
 public static BackupResultType BackupResult = BackupResultType.Success;
-#region NextTask (後回しタスク管理)
+#region 状態フラグ（更新中・二重起動）
 
 // 状態定義
 public static bool IsUpdating = false;
@@ -130,7 +130,7 @@ public static void DirCreate()
 				dirInfo.Attributes = dirInfo.Attributes | FileAttributes.Hidden;
 			}
 		}
-public static void TerDirCreate()
+public static void TargetDirCreate()
 		{
 			// Returns early when no form is active or the target path is null or blank.
 			if (!((!(Form.ActiveForm == null) && !(pbBuTarget == null) && Strings.Trim(pbBuTarget) != "")))
@@ -250,7 +250,7 @@ public static void f1Load()
 
 			// Runs only when a form is active and the target's drive or share root exists; any
 			// failure to create the folder is swallowed.
-			TerDirCreate();
+			TargetDirCreate();
 			//------------------必要フォルダ作成------------------
 
 			//【 除外項目の除外設定のファイルを配列に設定する 】

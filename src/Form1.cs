@@ -915,8 +915,8 @@ namespace MyBackupRobo
                 // Robocopy arguments. /MIR makes the destination an exact mirror, so files missing
                 // from the source are deleted at the destination. /XD and /XF take the excluded
                 // folder and file lists from Module1.exDirArgs and exFileArgs. /XJD and /XJF skip
-                // junction points. /R:60 /W:10 retries a locked file 60 times, 10 seconds apart, so one
-                // file can hold the copy for up to 10 minutes. /TEE writes to the console as well
+                // junction points. /R:60 /W:10 retries a locked file 60 times, 10 seconds apart, so
+                // one file can hold the copy for up to 10 minutes. /TEE writes to the console as well
                 // as the log, which is what lets the loop below read standard output. /NP keeps
                 // per-file percentages out of that output.
                 process.StartInfo.Arguments =
@@ -1659,8 +1659,8 @@ namespace MyBackupRobo
         {
             if (Module1.fStart)
             {
-                // Timer2 ticks every 1000 ms, so the shutdown starts after TimeLimit ticks, about 3
-                // minutes. Example: shutdownCount = 55 leaves 125 seconds, shown as 2 min 5 s.
+                // Timer2 ticks every 1000 ms, so the shutdown starts after TimeLimit ticks, about
+                // 3 minutes. Example: shutdownCount = 55 leaves 125 seconds, shown as 2 min 5 s.
                 int tickCount = checked(Module1.shutdownCount + 1);
 
                 Module1.shutdownCount = tickCount;

@@ -782,7 +782,6 @@ namespace MyBackupRobo
 
                 Button4.Enabled = true;
             }
-
         }
 
         private void Button7_Click(object sender, EventArgs e)

@@ -23,7 +23,6 @@ namespace MyBackupRobo.Tests
 
         protected static readonly string Home = Path.Combine(Root, "home");
 
-
         protected readonly string Dir;
 
         /// <summary>The update server stand-in of these tests (App.config), with no newer version.</summary>
